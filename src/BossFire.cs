@@ -129,9 +129,8 @@ public class BossFire : MonoBehaviour
     private void FireAttack2()
     {
         currentTime2 += Time.deltaTime;
-        // Only one free bullet is checked here, but the burst takes 18, so fewer than 18 in the
-        // list will index past its end.
-        if(bossBulletList.Count > 0 && currentTime2 > fire2Time)
+        // The burst takes 18 bullets, so it waits until 18 are free.
+        if(bossBulletList.Count > 17 && currentTime2 > fire2Time)
         {
             if (switchPos)
             {

@@ -276,9 +276,7 @@ public class CharSelectManager : MonoBehaviour
                 case 1:
                     for (int i = -1; i < m_chacracter.GetLength(0) - char_Index; i++)
                     {
-                        // i is negative here, so subtracting the offset places portraits at the
-                        // left index to the right of imgPos.
-                        charPos[char_Index + i].rectTransform.position = imgPos.position - vec3_ImgDisitance * i;
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + vec3_ImgDisitance * i;
                     }
                     break;
 

@@ -60,9 +60,8 @@ public class GameManager : MonoBehaviour
         }
         else if (currentTime > 145)
         {
-            // Find cannot see inactive objects. This only works on the first frame past 145 s,
-            // while EnemyManager is still active.
-            GameObject.Find("EnemyManager").SetActive(false);
+            // Find cannot see inactive objects, so the manager is reached through its Instance.
+            EnemyManager.Instance.gameObject.SetActive(false);
         }
         else if (currentTime > 90)
         {

@@ -57,12 +57,12 @@ public class M1_Enemy : MonoBehaviour
         {
             if (rand_facotoryIndex == 0)
             {
-                GameObject IHPFactroy = Instantiate(ItemManager.Instance.hpItemList[0]);
+                GameObject IHPFactroy = Instantiate(ItemManager.Instance._itemFactroy[0]);
                 IHPFactroy.transform.position = transform.position;
             }
             else if (rand_facotoryIndex == 1)
             {
-                GameObject IWPFactroy = Instantiate(ItemManager.Instance.weaponItemList[0]);
+                GameObject IWPFactroy = Instantiate(ItemManager.Instance._itemFactroy[1]);
                 IWPFactroy.transform.position = transform.position;
             }
         }
