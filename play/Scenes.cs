@@ -239,9 +239,9 @@ public static class Scenes
         health.gameOver = gameOver;
         health.hpBar = hpBar;
 
-        fire.helper_1 = Obj("helper_1", null, -1.2f, -8.5f);
+        fire.helper_1 = Obj("helper_1", null, -3f, -10f);
         fire.helper_1.AddComponent<Tail>().target = left;
-        fire.helper_2 = Obj("helper_2", null, 1.2f, -8.5f);
+        fire.helper_2 = Obj("helper_2", null, 3f, -10f);
         fire.helper_2.AddComponent<Tail_Upgrade>().target = right;
         return player;
     }

@@ -252,4 +252,151 @@ public class StageTests : GameTest
         Assert.False(hp.activeSelf);
         Assert.Contains(weapon, ItemManager.Instance.weaponItemList);
     }
+
+    [Fact]
+    public void HpBarShowsOnEveryChangeAndGameOverPanelFire1ReturnsToTitle()
+    {
+        Load("Main");
+        Assert.Null(Find("HpDisplay"));
+        PlayerHealth.Instance.PlayerHP -= 5;
+        Wait(0.5f);
+        Assert.NotNull(Find("HpDisplay"));
+        Assert.InRange(Get<Image>("Img_HpBar").fillAmount, 0.5f, 0.99f);
+        Wait(1.6f);
+        Assert.Null(Find("HpDisplay"));
+
+        PlayerHealth.Instance.PlayerHP = 0;
+        Wait(1f);
+        Assert.NotNull(Find("Pn_GameOver"));
+        Assert.InRange(Get<CanvasGroup>("Pn_GameOver").alpha, 0.1f, 1f);
+        Drag(10, 10, 10, 10);
+        Assert.Equal("Start", Scene);
+    }
+
+    [Fact]
+    public void HpZeroStopsTheShipAndReloadsTheStage()
+    {
+        Load("Main");
+        ScoreManager.instance.Score = 500;
+        PlayerHealth.Instance.PlayerHP -= 10;
+        Assert.Contains("Game Over", log.ToString());
+        Assert.NotNull(Find("Pn_GameOver"));
+        Assert.False(Get<Player>("Player").enabled);
+        Assert.False(Fire.enabled);
+
+        Wait(2.9f);
+        Assert.Equal(500, ScoreManager.instance.Score);
+        Wait(0.2f);
+        Assert.Equal("Main", Scene);
+        Assert.Equal(0, ScoreManager.instance.Score);
+        Assert.Equal(10, PlayerHealth.Instance.PlayerHP);
+        Assert.Null(Find("Pn_GameOver"));
+    }
+
+    [Fact]
+    public void ScoreAndBestScoreLabelsKeepTheRecordInPlayerPrefs()
+    {
+        PlayerPrefs.SetInt("MaxScore", 1000);
+        Load("Main");
+        Assert.Equal("SCORE  : 0", TextOf("Lb_Score"));
+        Assert.Equal("Max Score  : 1000", TextOf("Lb_MaxScore"));
+
+        ScoreManager.instance.Score += 300;
+        Assert.Equal("Score  : 300", TextOf("Lb_Score"));
+        Assert.Equal("Max Score  : 1000", TextOf("Lb_MaxScore"));
+        ScoreManager.instance.Score += 900;
+        Assert.Equal("Max Score  : 1200", TextOf("Lb_MaxScore"));
+        Assert.Equal(1200, PlayerPrefs.GetInt("MaxScore"));
+    }
+
+    [Fact]
+    public void StageClockRaisesLevelAt30And90Seconds()
+    {
+        Load("Main");
+        GameManager.Instance.currentTime = 29.9f;
+        Wait(0.05f);
+        Assert.Equal(1, Player.level);
+        Wait(0.1f);
+        Assert.Equal(2, Player.level);
+        GameManager.Instance.currentTime = 89.9f;
+        Wait(0.05f);
+        Assert.Equal(2, Player.level);
+        Wait(0.1f);
+        Assert.Equal(3, Player.level);
+    }
+
+    [Fact]
+    public void BackgroundScrollsDownWithoutEnd()
+    {
+        Load("Main");
+        Get<BG>("BG").speed = 30f;
+        float lowest = 0f;
+        for (int frame = 0; frame < 120; frame++)
+        {
+            Wait(1 / 60f);
+            lowest = System.Math.Min(lowest, Find("BG").transform.position.y);
+        }
+        // Nearly a whole loop down, and never past it, over three loops' worth of scrolling.
+        Assert.InRange(lowest, -20f, -19f);
+        Assert.InRange(Find("BG").transform.position.y, -20f, 0f);
+    }
+
+    [Fact]
+    public void StageEndsWithWalkOffIntoBossCarryingWeaponAndScore()
+    {
+        Load("Main");
+        for (int tier = 2; tier <= 5; tier++) Fire.Weapon++;
+        ScoreManager.instance.Score = 750;
+        GameManager.Instance.currentTime = 144.9f;
+        Wait(0.2f);
+        Assert.False(EnemyManager.Instance.gameObject.activeSelf);
+        Wait(5f);
+        NoException();
+        Assert.Equal(4, Player.level);
+        Assert.Equal(750, PlayerPrefs.GetInt("CurScore"));
+        Assert.Equal(5, PlayerPrefs.GetInt("WeaponLV"));
+        Wait(3f);
+        Assert.Equal(0.3f, Get<BG>("BG").speed);
+        float y = Find("BG").transform.position.y;
+        Wait(1f);
+        Assert.Equal(0.3f, (y - Find("BG").transform.position.y + 20f) % 20f, 2);
+        Assert.True(Find("Player").transform.position.y > -8f);
+        Wait(4.5f);
+        Assert.NotNull(Find("NextScenePanel"));
+        Assert.Equal("Main", Scene);
+        Wait(5f);
+        Assert.Equal("Boss", Scene);
+        Assert.Equal("SCORE  : 750", TextOf("Lb_Score"));
+        Wait(16f);
+        Assert.Equal(5, Fire.Weapon);
+    }
+
+    [Fact]
+    public void UnusedPublicCallsWorkWhenCalled()
+    {
+        PlayerPrefs.SetInt("CharIndex", 1);
+        PlayerPrefs.SetInt("WeaponIndex", 2);
+        LoadQuietMain();
+        int pool = Fire.bulletList.Count;
+        WithFire1(Fire.FireOneLine);
+        WithFire1(Fire.FireTowLine);
+        WithFire1(Fire.FireHelper);
+        Assert.Equal(pool - 9, Fire.bulletList.Count);
+        Assert.NotNull(Find("helper_1"));
+        Wait(1f);
+        Assert.Equal(Find("Pos_Helper2").transform.position, Find("helper_2").transform.position);
+        Assert.True(Vector3.Distance(Find("Pos_Helper1").transform.position, Find("helper_1").transform.position) < 0.1f);
+
+        Player.level = 4;
+        for (int kill = 1; kill <= 10; kill++) ScoreManager.instance.SetScore(kill * 50);
+        Assert.Equal(5, Player.level);
+        Assert.Equal("SCORE  : 500", TextOf("Lb_Score"));
+        Wait(0.1f);
+        Assert.NotNull(Find("BossMonster"));
+
+        GameManager.Instance.LoadWeapon();
+        Assert.Equal("ch2_weapon3", GameManager.Instance.weaponImage.name);
+        Get<PlayerAnimation>("Player").LoadWeapon();
+        Assert.Equal(2, log.ToString().Split("c2w3").Length - 2);
+    }
 }
