@@ -18,7 +18,7 @@ namespace UnityEngine
 
     public class CapsuleCollider : Collider { }
 
-    public enum RigidbodyConstraints { None = 0, FreezeAll = 126 }
+    public enum RigidbodyConstraints { FreezeAll = 126 }
 
     public class Rigidbody : Component
     {
@@ -30,7 +30,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 
     public struct Ray
@@ -44,7 +43,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Transform transform => collider?.transform;
-        public float distance { get; internal set; }
     }
 
     public static class Physics
@@ -126,7 +124,7 @@ namespace UnityEngine
                 if (near <= far && near < best)
                 {
                     best = near;
-                    hitInfo = new RaycastHit { collider = c, distance = near };
+                    hitInfo = new RaycastHit { collider = c };
                 }
             }
             return hitInfo.collider != null;

@@ -6,7 +6,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Component
     {
-        public Sprite sprite;
         public Color color = Color.white;
     }
 

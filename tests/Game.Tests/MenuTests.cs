@@ -11,6 +11,17 @@ public class MenuTests : GameTest
 
     static float[] PortraitXs() => Portraits().Select(p => p.transform.position.x).ToArray();
 
+    /// <summary>The result table's two rows of texts for a run, a record and a time.</summary>
+    static string[][] LoadResult(int score, int maxScore, float gameTime)
+    {
+        PlayerPrefs.SetInt("CurScore", score);
+        PlayerPrefs.SetInt("MaxScore", maxScore);
+        PlayerPrefs.SetFloat("GameTime", gameTime);
+        Load("Result");
+        return new[] { "Horizon_1st", "Horizon_2nd" }
+            .Select(row => Find(row).GetComponentsInChildren<Text>().Select(t => t.text).ToArray()).ToArray();
+    }
+
     [Fact]
     public void TitleAndIntroButtonsLeadToCharacterSelect()
     {
@@ -90,14 +101,9 @@ public class MenuTests : GameTest
     [Fact]
     public void ResultShowsRecordAboveRunAndClickReturnsToTitle()
     {
-        PlayerPrefs.SetInt("CurScore", 500);
-        PlayerPrefs.SetInt("MaxScore", 800);
-        PlayerPrefs.SetFloat("GameTime", 123f);
-        Load("Result");
-        var first = Find("Horizon_1st").GetComponentsInChildren<Text>().Select(t => t.text);
-        var second = Find("Horizon_2nd").GetComponentsInChildren<Text>().Select(t => t.text);
-        Assert.Equal(new[] { "1st", "800", "Handsome Guy", "..." }, first);
-        Assert.Equal(new[] { "2nd", "500", "You!!", "123" }, second);
+        string[][] rows = LoadResult(500, 800, 123f);
+        Assert.Equal(new[] { "1st", "800", "Handsome Guy", "..." }, rows[0]);
+        Assert.Equal(new[] { "2nd", "500", "You!!", "123" }, rows[1]);
 
         Drag(100, 100, 100, 100);
         Assert.Equal("Start", Scene);
@@ -106,13 +112,9 @@ public class MenuTests : GameTest
     [Fact]
     public void ResultPutsRunOnTopWhenItEqualsTheRecord()
     {
-        PlayerPrefs.SetInt("CurScore", 800);
-        PlayerPrefs.SetInt("MaxScore", 800);
-        PlayerPrefs.SetFloat("GameTime", 61.5f);
-        Load("Result");
-        var first = Find("Horizon_1st").GetComponentsInChildren<Text>().Select(t => t.text);
-        Assert.Equal(new[] { "1st", "800", "You!!", "61.5" }, first);
-        Assert.Equal("800", Find("Horizon_2nd").GetComponentsInChildren<Text>()[1].text);
+        string[][] rows = LoadResult(800, 800, 61.5f);
+        Assert.Equal(new[] { "1st", "800", "You!!", "61.5" }, rows[0]);
+        Assert.Equal(new[] { "2nd", "800", "Handsome Guy", "" }, rows[1]);
     }
 
     [Fact]
