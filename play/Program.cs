@@ -7,8 +7,12 @@ using UnityEngine;
 
 Scenes.Register();
 Engine.sceneChanged = name => Console.WriteLine("== scene " + name);
-if (args.Length > 0) Engine.Start(args[0]);
-else Engine.Start(0);
+if (args.Length == 0) Engine.Start(0);
+else if (!Engine.Start(args[0]))
+{
+    Console.WriteLine("no scene named " + args[0] + " in the build list");
+    return;
+}
 
 string line;
 while ((line = Console.ReadLine()) != null)

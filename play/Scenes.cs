@@ -114,11 +114,11 @@ public static class Scenes
 
     static Transform Canvas() => Obj("Canvas", null, 540, 960, true).transform;
 
-    static GameObject Camera(float size = 10f)
+    static GameObject MainCamera()
     {
         GameObject cam = Obj("Main Camera");
         cam.transform.position = new Vector3(0, 0, -10);
-        cam.AddComponent<Camera>().orthographicSize = size;
+        cam.AddComponent<Camera>().orthographicSize = 10f;
         return cam;
     }
 
@@ -136,7 +136,7 @@ public static class Scenes
 
     static void StartScene()
     {
-        Camera();
+        MainCamera();
         Transform canvas = Canvas();
         HO_LerpEffect title = Label("Lb_Title", canvas, "SHOOTER", 0, 400).gameObject.AddComponent<HO_LerpEffect>();
         title.udateTime = 1f;
@@ -248,7 +248,7 @@ public static class Scenes
 
     static void MainScene()
     {
-        Camera();
+        MainCamera();
         Obj("BG").AddComponent<BG>();
         Transform canvas = Canvas();
         Label("NextScenePanel", canvas, "NEXT STAGE").gameObject.SetActive(false);
@@ -309,7 +309,7 @@ public static class Scenes
 
     static void BossScene()
     {
-        Camera().AddComponent<BO_CamMove>();
+        MainCamera().AddComponent<BO_CamMove>();
         Transform canvas = Canvas();
         foreach (string part in new[] { "GameStart", "GameClear" })
         {

@@ -130,7 +130,7 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             foreach (var go in Engine.objects)
-                if (go.name == name && !go.destroyed && go.activeInHierarchy) return go;
+                if (go.name == name && go.activeInHierarchy) return go;
             return null;
         }
 

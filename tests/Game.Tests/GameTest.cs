@@ -33,7 +33,7 @@ public abstract class GameTest : IDisposable
     /// <summary>Loads the scene and runs its first frame.</summary>
     protected static void Load(string scene)
     {
-        Engine.Start(scene);
+        Assert.True(Engine.Start(scene), "no scene " + scene);
         Engine.Frame();
     }
 
