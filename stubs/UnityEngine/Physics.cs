@@ -13,7 +13,7 @@ namespace UnityEngine
         public bool isTrigger;
         public Vector3 size = Vector3.one;
 
-        internal bool Live => enabled && !destroyed && gameObject.activeInHierarchy;
+        internal bool Live => enabled && gameObject.activeInHierarchy;
     }
 
     public class CapsuleCollider : Collider { }
