@@ -24,6 +24,10 @@ public class GameManager : MonoBehaviour
 
     void Awake()
     {
+        // Player.level is static and keeps the last run's value, so every stage starts back at level
+        // 1 before any Start reads it.
+        Player.level = 1;
+
         // Only the first instance is kept as Instance. A later one stays in the scene but is never
         // referenced.
         if (Instance == null)

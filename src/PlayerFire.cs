@@ -53,7 +53,7 @@ public class PlayerFire : MonoBehaviour
         Scene scene = SceneManager.GetActiveScene();
 
         // "Main" starts a new run at level 1. "Boss" reads the saved level, defaulting to 3 if
-        // none is stored.
+        // none is stored, and climbs to it one tier at a time as Main does.
         if(scene.name == "Main")
         {
             PlayerPrefs.SetInt("WeaponLV", 0);
@@ -61,7 +61,11 @@ public class PlayerFire : MonoBehaviour
         }
         else if(scene.name == "Boss")
         {
-            Weapon = PlayerPrefs.GetInt("WeaponLV", 3);
+            int savedLv = PlayerPrefs.GetInt("WeaponLV", 3);
+            while(Weapon < savedLv)
+            {
+                Weapon++;
+            }
         }
         
     }

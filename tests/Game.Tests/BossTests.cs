@@ -55,7 +55,7 @@ public class BossTests : GameTest
         LoadFight();
         Wait(0.6f);
         Assert.NotEmpty(Active("BossBullet(Clone)"));
-        Wait(0.7f);
+        Wait(0.6f);
         int hp = TheBoss.BossHP;
         Assert.InRange(hp, 90, 99);
         Assert.Equal((100 - hp) * 100, ScoreManager.instance.Score);
@@ -136,7 +136,7 @@ public class BossTests : GameTest
     {
         PlayerPrefs.SetFloat("GameTime", 150f);
         LoadFight();
-        TheBoss._bossHp = 2;
+        TheBoss._bossHp = 3;
         Wait(2f);
         Assert.Null(Find("Boss"));
         Assert.Equal(ScoreManager.instance.Score, PlayerPrefs.GetInt("CurScore"));

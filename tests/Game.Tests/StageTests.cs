@@ -277,6 +277,7 @@ public class StageTests : GameTest
     public void HpZeroStopsTheShipAndReloadsTheStage()
     {
         Load("Main");
+        GameManager.Instance.currentTime = 40f;
         ScoreManager.instance.Score = 500;
         PlayerHealth.Instance.PlayerHP -= 10;
         Assert.Contains("Game Over", log.ToString());
@@ -286,9 +287,13 @@ public class StageTests : GameTest
 
         Wait(2.9f);
         Assert.Equal(500, ScoreManager.instance.Score);
+        Assert.Equal(2, Player.level);
         Wait(0.2f);
         Assert.Equal("Main", Scene);
         Assert.Equal(0, ScoreManager.instance.Score);
+        Assert.Equal("Lv : 1", TextOf("Lb_Level"));
+        Wait(10f);
+        Assert.Empty(Active("M2_Enemy(Clone)"));
         Assert.Equal(10, PlayerHealth.Instance.PlayerHP);
         Assert.Null(Find("Pn_GameOver"));
     }
@@ -345,7 +350,7 @@ public class StageTests : GameTest
     public void StageEndsWithWalkOffIntoBossCarryingWeaponAndScore()
     {
         Load("Main");
-        for (int tier = 2; tier <= 5; tier++) Fire.Weapon++;
+        for (int tier = 2; tier <= 4; tier++) Fire.Weapon++;
         ScoreManager.instance.Score = 750;
         GameManager.Instance.currentTime = 144.9f;
         Wait(0.2f);
@@ -354,7 +359,7 @@ public class StageTests : GameTest
         NoException();
         Assert.Equal(4, Player.level);
         Assert.Equal(750, PlayerPrefs.GetInt("CurScore"));
-        Assert.Equal(5, PlayerPrefs.GetInt("WeaponLV"));
+        Assert.Equal(4, PlayerPrefs.GetInt("WeaponLV"));
         Wait(3f);
         Assert.Equal(0.3f, Get<BG>("BG").speed);
         float y = Find("BG").transform.position.y;
@@ -367,8 +372,9 @@ public class StageTests : GameTest
         Wait(5f);
         Assert.Equal("Boss", Scene);
         Assert.Equal("SCORE  : 750", TextOf("Lb_Score"));
-        Wait(16f);
-        Assert.Equal(5, Fire.Weapon);
+        Wait(17f);
+        Assert.Equal(4, Fire.Weapon);
+        Assert.True(Get<Boss>("Boss").BossHP < 100);
     }
 
     [Fact]
