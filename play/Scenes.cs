@@ -288,10 +288,10 @@ public static class Scenes
         GameObject itemEffect = Effect("ItemEffect");
         GameObject hpItem = Collidable("ItemHp", 0, 0.8f, 0.8f, true);
         hpItem.AddComponent<ItemHp>().effectFactory = itemEffect;
-        hpItem.AddComponent<ItemViewMove>();
+        hpItem.AddComponent<ItemViewMove>().moveSpeed = 4f;
         GameObject weaponItem = Collidable("ItemWeapon", 0, 0.8f, 0.8f, true);
         weaponItem.AddComponent<ItemWeapon>().effectFactory = itemEffect;
-        weaponItem.AddComponent<ItemViewMove>();
+        weaponItem.AddComponent<ItemViewMove>().moveSpeed = 4f;
         items._itemFactroy[0] = Engine.Prefab(hpItem);
         items._itemFactroy[1] = Engine.Prefab(weaponItem);
     }

@@ -243,9 +243,12 @@ public class StageTests : GameTest
         hp.SetActive(true);
         weapon.SetActive(true);
         Wait(1f);
-        Assert.InRange(hp.transform.position.x, 2.5f, 4.3f);
-        Assert.InRange(hp.transform.position.y, 8.5f, 10.3f);
-        Wait(7.1f);
+        Assert.InRange(hp.transform.position.x, 0.5f, 1f);
+        Assert.InRange(hp.transform.position.y, 6.5f, 7f);
+        Wait(6.3f);
+        Assert.True(weapon.activeSelf);
+        Assert.True(weapon.transform.position.y < ShipPos.y);
+        Wait(0.8f);
         Assert.False(weapon.activeSelf);
         Assert.True(hp.activeSelf);
         Wait(6f);
