@@ -23,9 +23,8 @@ public class GameOverPanel : MonoBehaviour
     }
     void Update()
     {
-        // This timer is shared with the fade coroutine and reset to 0 when the fade ends. The
-        // scene change therefore comes nextSceneTime after the fade, plus the frames counted
-        // during waitTime.
+        // The fade coroutine resets this timer to 0 when the fade ends, so the scene change comes
+        // nextSceneTime after the fade.
         currentTime += Time.deltaTime;
         if (currentTime > nextSceneTime)
         {
@@ -39,12 +38,14 @@ public class GameOverPanel : MonoBehaviour
         // 전체 페이드 인 전 대기 시간
         yield return new WaitForSeconds(waitTime);
 
-        while (currentTime < fadeTime)
+        // The fade keeps its own clock, since Update advances currentTime every frame.
+        float fadeCurrentTime = 0f;
+        while (fadeCurrentTime < fadeTime)
         {
-            currentTime += Time.deltaTime;
+            fadeCurrentTime += Time.deltaTime;
             // For example, with fadeTime = 2, 1 s in gives alpha 0.5. The clamp keeps the last
             // frame from going above 1.
-            alpha = Mathf.Clamp01(currentTime / fadeTime);
+            alpha = Mathf.Clamp01(fadeCurrentTime / fadeTime);
             cg.alpha = alpha;
             yield return new WaitForEndOfFrame();
         }

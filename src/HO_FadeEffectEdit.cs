@@ -4,7 +4,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// Fades an Image relative to the alpha it had when the coroutine began, not toward a fixed value.
+/// Fades an Image, or else a SpriteRenderer, relative to the alpha it had when the coroutine began,
+/// not toward a fixed value.
 /// </summary>
 public class HO_FadeEffectEdit : MonoBehaviour
 {
@@ -29,15 +30,13 @@ public class HO_FadeEffectEdit : MonoBehaviour
     void Start()
     {
         myImg = GetComponent<Image>();
-        // A SpriteRenderer is only looked up when there is no Image, yet the fade coroutines write
-        // to myImg alone.
+        // A SpriteRenderer is only looked up when there is no Image, and is faded in its place.
         if (null == myImg)
         {
             mySR = GetComponent<SpriteRenderer>();
         }
 
-        // Throws when the object has no Image, since myImg is null in that case.
-        myColor = myImg.color;
+        myColor = (null != myImg) ? myImg.color : mySR.color;
 
         if (true == _fadeIn)
         {
@@ -56,6 +55,18 @@ public class HO_FadeEffectEdit : MonoBehaviour
 
     }
 
+    void SetColor()
+    {
+        if (null != myImg)
+        {
+            myImg.color = myColor;
+        }
+        else
+        {
+            mySR.color = myColor;
+        }
+    }
+
     public IEnumerator FadeIn()
     {
         yield return new WaitForSeconds(waitTime);
@@ -72,7 +83,7 @@ public class HO_FadeEffectEdit : MonoBehaviour
 
             myColor.a = (1 - Mathf.Clamp01((currentTime / fadeTime))) * alpha;
 
-            myImg.color = myColor;
+            SetColor();
 
             yield return new WaitForEndOfFrame();
 
@@ -93,7 +104,7 @@ public class HO_FadeEffectEdit : MonoBehaviour
 
             myColor.a = Mathf.Clamp01((currentTime / fadeTime)) * alpha;
 
-            myImg.color = myColor;
+            SetColor();
 
 
             yield return new WaitForEndOfFrame();
@@ -115,7 +126,7 @@ public class HO_FadeEffectEdit : MonoBehaviour
             currentTime += Time.deltaTime;
 
             myColor.a = (1 - Mathf.Clamp01((currentTime / fadeTime))) * alpha;
-            myImg.color = myColor;
+            SetColor();
 
             yield return new WaitForEndOfFrame();
         }
@@ -130,7 +141,7 @@ public class HO_FadeEffectEdit : MonoBehaviour
 
             myColor.a = Mathf.Clamp01((currentTime / fadeTime)) * alpha;
 
-            myImg.color = myColor;
+            SetColor();
 
 
             yield return new WaitForEndOfFrame();

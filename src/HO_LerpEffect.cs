@@ -61,9 +61,8 @@ public class HO_LerpEffect : MonoBehaviour
         TextLerpSetting();
         SizeLerpSetting();
 
-        // rotation.z is a quaternion component, not degrees, so the rest angle used later is that
-        // raw value.
-        rotZ_Origin = mineRect.rotation.z;
+        // The rest angle in degrees, which RotateLerp eases back to.
+        rotZ_Origin = mineRect.eulerAngles.z;
         rotZ = rotZ_Origin;
     }
     

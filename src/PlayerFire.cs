@@ -53,7 +53,7 @@ public class PlayerFire : MonoBehaviour
         Scene scene = SceneManager.GetActiveScene();
 
         // "Main" starts a new run at level 1. "Boss" reads the saved level, defaulting to 3 if
-        // none is stored, and climbs to it one tier at a time as Main does.
+        // none is stored, and climbs to it one tier at a time as Main does, at least to level 1.
         if(scene.name == "Main")
         {
             PlayerPrefs.SetInt("WeaponLV", 0);
@@ -62,10 +62,10 @@ public class PlayerFire : MonoBehaviour
         else if(scene.name == "Boss")
         {
             int savedLv = PlayerPrefs.GetInt("WeaponLV", 3);
-            while(Weapon < savedLv)
+            do
             {
                 Weapon++;
-            }
+            } while(Weapon < savedLv);
         }
         
     }

@@ -78,9 +78,9 @@ public class PlayerHealth : MonoBehaviour
         while(currentTime < 2)
         {
             currentTime += Time.deltaTime;
-            // With a factor of 0.4*dt, the bar moves only a small part of the way toward the
-            // target in two seconds.
-            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, (currentHP / (float)maxHP), 0.4f * Time.deltaTime);
+            // The factor grows to 1 over the two seconds, so the bar eases to the target and
+            // ends on it.
+            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, (currentHP / (float)maxHP), currentTime / 2);
             yield return new WaitForEndOfFrame();
         }
 

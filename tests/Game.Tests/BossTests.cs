@@ -65,6 +65,16 @@ public class BossTests : GameTest
     }
 
     [Fact]
+    public void SavedTierZeroStillFiresAtTierOne()
+    {
+        PlayerPrefs.SetInt("WeaponLV", 0);
+        LoadFight();
+        Assert.Equal(1, Get<PlayerFire>("Player").Weapon);
+        Wait(2f);
+        Assert.True(TheBoss.BossHP < 100);
+    }
+
+    [Fact]
     public void BossBulletsAndMissilesCostTheShipHp()
     {
         Load("Boss");

@@ -33,6 +33,29 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void EffectsFadeASpriteWithoutImageAndKeepTheRestAngle()
+    {
+        Load("Scenario");
+        GameObject sprite = Engine.Prefab(new GameObject("Sprite"));
+        sprite.AddComponent<SpriteRenderer>();
+        HO_FadeEffectEdit fade = sprite.AddComponent<HO_FadeEffectEdit>();
+        fade._fadeIn = true;
+        fade.fadeTime = 1f;
+        GameObject tilted = Engine.Prefab(new GameObject("Tilted", typeof(RectTransform)));
+        tilted.transform.rotation = Quaternion.Euler(0, 0, 30);
+        HO_LerpEffect pulse = tilted.AddComponent<HO_LerpEffect>();
+        pulse.rotLerp = true;
+        pulse.udateTime = 1f;
+        SpriteRenderer renderer = Object.Instantiate(sprite).GetComponent<SpriteRenderer>();
+        tilted = Object.Instantiate(tilted);
+
+        Wait(0.5f);
+        NoException();
+        Assert.InRange(renderer.color.a, 0.4f, 0.6f);
+        Assert.InRange(tilted.transform.eulerAngles.z, 30f, 40f);
+    }
+
+    [Fact]
     public void ArrowsBrowseCharactersAndWeaponIconChangesPortrait()
     {
         Load("CharacterSelect");

@@ -267,11 +267,13 @@ public class StageTests : GameTest
         Assert.InRange(Get<Image>("Img_HpBar").fillAmount, 0.5f, 0.99f);
         Wait(1.6f);
         Assert.Null(Find("HpDisplay"));
+        Assert.Equal(0.5f, PlayerHealth.Instance.hpBar.fillAmount, 2);
 
+        // Half a second of wait, then half of the one-second fade.
         PlayerHealth.Instance.PlayerHP = 0;
         Wait(1f);
         Assert.NotNull(Find("Pn_GameOver"));
-        Assert.InRange(Get<CanvasGroup>("Pn_GameOver").alpha, 0.1f, 1f);
+        Assert.InRange(Get<CanvasGroup>("Pn_GameOver").alpha, 0.4f, 0.6f);
         Drag(10, 10, 10, 10);
         Assert.Equal("Start", Scene);
     }
