@@ -66,10 +66,11 @@ public class Boss : MonoBehaviour
             StartCoroutine("DamgedImage");
             ScoreManager.instance.Score += 100;
             // At 0 or below, the score and game time are saved before switching to Die, which
-            // destroys the boss on the next Update.
+            // destroys the boss on the next Update. A later hit before then saves only the score.
             if (_bossHp <= 0)
             {
                 PlayerPrefs.SetInt("CurScore", ScoreManager.instance.Score);
+                if (m_state == State.Die) return;
                 ScenarioManager.Instance.GameClearCroutine();
                 PlayerPrefs.SetFloat("GameTime", ScenarioManager.Instance.SaveGameTime());
                 SetState(State.Die);

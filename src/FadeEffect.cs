@@ -113,9 +113,8 @@ public class FadeEffect : MonoBehaviour
 				yield return new WaitForEndOfFrame ();
 
 				currentTime += Time.deltaTime;
-				// Subtracts the full 0..1 ratio from alpha, so with alpha below 1 the value goes
-				// negative before the pass ends.
-				_fadeColor.a = (alpha) - (Mathf.Clamp01 (currentTime / fadeTime));
+				// Falls from alpha to 0 over the whole fadeTime.
+				_fadeColor.a = (1 - Mathf.Clamp01 (currentTime / fadeTime)) * (alpha);
 				SelectObjType ();
 			}
 
@@ -133,7 +132,7 @@ public class FadeEffect : MonoBehaviour
 			yield return new WaitForEndOfFrame ();
 
 			currentTime += Time.deltaTime;
-			_fadeColor.a = (alpha) - (Mathf.Clamp01 (currentTime / fadeTime));
+			_fadeColor.a = (1 - Mathf.Clamp01 (currentTime / fadeTime)) * (alpha);
 			SelectObjType ();
 		}
 

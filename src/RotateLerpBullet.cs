@@ -25,8 +25,7 @@ public class RotateLerpBullet : MonoBehaviour
     void Start()
     {        
         rotSpeed = originRotSpeed;
-        // Quaternion.z is a component of the quaternion, not an angle in degrees.
-        rotZ_Origin = transform.GetChild(0).GetChild(0).rotation.z;
+        rotZ_Origin = transform.GetChild(0).GetChild(0).eulerAngles.z;
 
         rotZ = rotZ_Origin;
         // Converts turns to degrees; example: 1 becomes 360.

@@ -115,9 +115,9 @@ public class ScenarioManager : MonoBehaviour
 
     public void GameClearCroutine()
     {
-        // A new enumerator is passed to StopCoroutine, not the running one.
-        StopCoroutine(GameClear());
-        StartCoroutine(GameClear());
+        // Started by name, so a second call stops the running one before starting again.
+        StopCoroutine("GameClear");
+        StartCoroutine("GameClear");
     }
 
     IEnumerator GameClear()

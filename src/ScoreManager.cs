@@ -94,6 +94,7 @@ public class ScoreManager : MonoBehaviour
         if(countEnemy == 10)
         {
             Player.level++;            
+            currentLevel.text = "Lv : " + Player.level;
             countEnemy = 0;
         }
 
