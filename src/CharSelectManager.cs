@@ -53,10 +53,10 @@ public class CharSelectManager : MonoBehaviour
     public int stageClear;
 
     /// <summary>
-    /// Despite its name, this sets the character index. Setting it also toggles the arrow buttons
-    /// and refreshes the three weapon icons for that character.
+    /// Sets the character index. Setting it also toggles the arrow buttons and refreshes the three
+    /// weapon icons for that character.
     /// </summary>
-    public int SelectWeapon
+    public int SelectCharacter
     {
         get
         {
@@ -90,8 +90,8 @@ public class CharSelectManager : MonoBehaviour
     }
 
     /// <summary>
-    /// SetArrayWeapon must run before anything reads weaponPos, since SelectWeapon's setter writes
-    /// into it.
+    /// SetArrayWeapon must run before anything reads weaponPos, since SelectCharacter's setter
+    /// writes into it.
     /// </summary>
     void Start()
     {
@@ -263,7 +263,7 @@ public class CharSelectManager : MonoBehaviour
         // portrait back into a row relative to imgPos.
         if (char_Index > 0)
         {
-            SelectWeapon--;
+            SelectCharacter--;
             switch (char_Index)
             {
                 case 0:
@@ -312,7 +312,7 @@ public class CharSelectManager : MonoBehaviour
         // Upper bound is 2, so the index never leaves the portrait arrays.
         if (char_Index < m_chacracter.GetLength(0) - 1)
         {
-            SelectWeapon++;
+            SelectCharacter++;
             switch (char_Index)
             {
                 case 0:

@@ -45,10 +45,8 @@ public class ItemScreenMove : MonoBehaviour
 	    float myWidth_Left = imgTransform.position.x - imgTransform.rect.width / 2;
 		float myWidth_Right = imgTransform.position.x + imgTransform.rect.width / 2;
 
-		// Despite the names, Top is the lower edge and Bottom the upper one, as y grows upward in
-		// screen space.
-		float myHeight_Top = imgTransform.position.y - imgTransform.rect.height / 2;
-		float myHeight_Bottom = imgTransform.position.y + imgTransform.rect.height / 2;
+		float myHeight_Bottom = imgTransform.position.y - imgTransform.rect.height / 2;
+		float myHeight_Top = imgTransform.position.y + imgTransform.rect.height / 2;
 
 		Vector3 pos = transform.position;
 
@@ -72,10 +70,10 @@ public class ItemScreenMove : MonoBehaviour
 			transform.position = pos;
 		}
 
-		if (myHeight_Bottom > maxHeight)
+		if (myHeight_Top > maxHeight)
 		{
 			downMove = true;
-		} else if (myHeight_Top < 0)
+		} else if (myHeight_Bottom < 0)
 		{
 			downMove = false;
 		}

@@ -57,13 +57,13 @@ public class M1_Enemy : MonoBehaviour
         {
             if (rand_facotoryIndex == 0)
             {
-                GameObject IHPFactroy = Instantiate(ItemManager.Instance._itemFactroy[0]);
-                IHPFactroy.transform.position = transform.position;
+                GameObject hpItem = Instantiate(ItemManager.Instance._itemFactroy[0]);
+                hpItem.transform.position = transform.position;
             }
             else if (rand_facotoryIndex == 1)
             {
-                GameObject IWPFactroy = Instantiate(ItemManager.Instance._itemFactroy[1]);
-                IWPFactroy.transform.position = transform.position;
+                GameObject weaponItem = Instantiate(ItemManager.Instance._itemFactroy[1]);
+                weaponItem.transform.position = transform.position;
             }
         }
 
