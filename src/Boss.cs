@@ -41,7 +41,7 @@ public class Boss : MonoBehaviour
     public Image hpBar;
     public GameObject hpDisplay;
     int atkCount;
-    private float changeDelatTime = 0.5f;
+    private float changeDelayTime = 0.5f;
 
     /// <summary>
     /// The thresholds are meant to fall in order from maxHp; the phases advance only one step per
@@ -62,8 +62,8 @@ public class Boss : MonoBehaviour
         {
             
             _bossHp = value;
-            StartCoroutine("HpBarControll");
-            StartCoroutine("DamgedImage");
+            StartCoroutine("HpBarControl");
+            StartCoroutine("DamagedImage");
             ScoreManager.instance.Score += 100;
             // At 0 or below, the score and game time are saved before switching to Die, which
             // destroys the boss on the next Update. A later hit before then saves only the score.
@@ -71,7 +71,7 @@ public class Boss : MonoBehaviour
             {
                 PlayerPrefs.SetInt("CurScore", ScoreManager.instance.Score);
                 if (m_state == State.Die) return;
-                ScenarioManager.Instance.GameClearCroutine();
+                ScenarioManager.Instance.GameClearCoroutine();
                 PlayerPrefs.SetFloat("GameTime", ScenarioManager.Instance.SaveGameTime());
                 SetState(State.Die);
             }
@@ -234,18 +234,18 @@ public class Boss : MonoBehaviour
 
     }
 
-    IEnumerator DamgedImage()
+    IEnumerator DamagedImage()
     {
         isDamaged = true;
         Sprite origin = bossImage.sprite;
         // Index 1 is used, so damaged_Sprite needs at least two entries.
         bossImage.overrideSprite = damaged_Sprite[1];
 
-        yield return new WaitForSeconds(changeDelatTime);
+        yield return new WaitForSeconds(changeDelayTime);
         bossImage.overrideSprite = origin;
     }
 
-    IEnumerator HpBarControll()
+    IEnumerator HpBarControl()
     {
         // Counts overlapping bar coroutines so that only the last one to finish hides the display.
         atkCount += 1;

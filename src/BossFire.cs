@@ -166,8 +166,8 @@ public class BossFire : MonoBehaviour
         if(currentTime3 > fire3Time) {
             // Missiles are instantiated and not pooled; TargetMissile destroys itself when it hits
             // the player.
-            GameObject tagetMissild = Instantiate(targetMissile);
-            tagetMissild.transform.position = transform.position;
+            GameObject missile = Instantiate(targetMissile);
+            missile.transform.position = transform.position;
             currentTime3 = 0f;
         }
     }

@@ -28,13 +28,13 @@ public class CharSelectManager : MonoBehaviour
     /// <summary>
     /// Indexed [character, weapon]. The character sprite shown depends on both picks.
     /// </summary>
-    Sprite[,] m_chacracter = new Sprite[3, 3];
+    Sprite[,] m_character = new Sprite[3, 3];
     int char_Index;
     public CharacterArray[] character;
 
     Sprite[] selectChar;   // 선택한 캐릭터 이미지
     Image[] charPos;       // 선택한 캐릭터 이미지 오브젝트
-    Vector3 vec3_ImgDisitance;
+    Vector3 vec3_ImgDistance;
     
 
     public RectTransform imgPos;     // 캐릭터 이미지 생성 위치
@@ -82,7 +82,7 @@ public class CharSelectManager : MonoBehaviour
             }
             // Uses the character array's first dimension as the weapon count. This holds because
             // both arrays are 3 by 3.
-            for (int i = 0; i < m_chacracter.GetLength(0); i++)
+            for (int i = 0; i < m_character.GetLength(0); i++)
             {
                 weaponPos[i].overrideSprite = m_weapon[char_Index, i];
             }
@@ -112,7 +112,7 @@ public class CharSelectManager : MonoBehaviour
 
         // The offset between neighbouring portraits. With the default 400 and index 2, a portrait
         // sits 800 units right of imgPos.
-        vec3_ImgDisitance = Vector3.right * imgDistance;
+        vec3_ImgDistance = Vector3.right * imgDistance;
         if (char_Index <= 0)
         {
             btnLeft.SetActive(false);
@@ -137,27 +137,27 @@ public class CharSelectManager : MonoBehaviour
     void SetArrayCharacter()
     {
        
-        selectChar = new Sprite[m_chacracter.GetLength(0)];
-        charPos = new Image[m_chacracter.GetLength(0)];
+        selectChar = new Sprite[m_character.GetLength(0)];
+        charPos = new Image[m_character.GetLength(0)];
 
-        m_chacracter[0, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_1");
-        m_chacracter[0, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_2");
-        m_chacracter[0, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_3");
+        m_character[0, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_1");
+        m_character[0, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_2");
+        m_character[0, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character1/character1_3");
 
-        m_chacracter[1, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_1");
-        m_chacracter[1, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_2");
-        m_chacracter[1, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_3");
+        m_character[1, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_1");
+        m_character[1, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_2");
+        m_character[1, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character2/character2_3");
 
-        m_chacracter[2, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_1");
-        m_chacracter[2, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_2");
-        m_chacracter[2, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_3");
+        m_character[2, 0] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_1");
+        m_character[2, 1] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_2");
+        m_character[2, 2] =  Resources.Load<Sprite>("ImageResources/Character_Front/character3/character3_3");
 
-        for (int i = 0; i < m_chacracter.GetLength(0); i++)
+        for (int i = 0; i < m_character.GetLength(0); i++)
         {
             charPos[i] = Instantiate(GameObject.Find("Img_CharacterPos")).GetComponent<Image>();
             charPos[i].transform.parent = GameObject.Find("Canvas").transform;
             charPos[i].transform.localScale = Vector3.one;
-            charPos[i].overrideSprite = m_chacracter[i, 0];
+            charPos[i].overrideSprite = m_character[i, 0];
 
             // The clones are placed right after the template in sibling order, so they keep its
             // drawing layer.
@@ -199,7 +199,7 @@ public class CharSelectManager : MonoBehaviour
         m_weapon[2, 1] =  Resources.Load<Sprite>("ImageResources/Weapon/ch3_weapon2");
         m_weapon[2, 2] =  Resources.Load<Sprite>("ImageResources/Weapon_Edit/ch3_weapon3");
 
-        for (int i = 0; i < m_chacracter.GetLength(0); i++)
+        for (int i = 0; i < m_character.GetLength(0); i++)
         {
             weaponPos[i].overrideSprite = m_weapon[char_Index, i];
         }
@@ -212,17 +212,17 @@ public class CharSelectManager : MonoBehaviour
     public void OnClickWeapon1()
     {
         weapon_Index = 0;
-        charPos[char_Index].overrideSprite = m_chacracter[char_Index, weapon_Index];
+        charPos[char_Index].overrideSprite = m_character[char_Index, weapon_Index];
     }
     public void OnClickWeapon2()
     {
         weapon_Index = 1;
-        charPos[char_Index].overrideSprite = m_chacracter[char_Index, weapon_Index];
+        charPos[char_Index].overrideSprite = m_character[char_Index, weapon_Index];
     }
     public void OnClickWeapon3()
     {
         weapon_Index = 2;
-        charPos[char_Index].overrideSprite = m_chacracter[char_Index, weapon_Index];
+        charPos[char_Index].overrideSprite = m_character[char_Index, weapon_Index];
     }
 
 
@@ -267,23 +267,23 @@ public class CharSelectManager : MonoBehaviour
             switch (char_Index)
             {
                 case 0:
-                    for (int i = 0; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = 0; i < m_character.GetLength(0) - char_Index; i++)
                     {
-                        charPos[char_Index + i].rectTransform.position = imgPos.position + vec3_ImgDisitance * i;
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + vec3_ImgDistance * i;
                     }
                     break;
 
                 case 1:
-                    for (int i = -1; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = -1; i < m_character.GetLength(0) - char_Index; i++)
                     {
-                        charPos[char_Index + i].rectTransform.position = imgPos.position + vec3_ImgDisitance * i;
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + vec3_ImgDistance * i;
                     }
                     break;
 
                 case 2:
-                    for (int i = -2; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = -2; i < m_character.GetLength(0) - char_Index; i++)
                     {
-                        charPos[char_Index + i].rectTransform.position = imgPos.position - vec3_ImgDisitance * i;
+                        charPos[char_Index + i].rectTransform.position = imgPos.position - vec3_ImgDistance * i;
                     }
                     break;
 
@@ -310,31 +310,31 @@ public class CharSelectManager : MonoBehaviour
     public void OnClickRightCharacter()
     {
         // Upper bound is 2, so the index never leaves the portrait arrays.
-        if (char_Index < m_chacracter.GetLength(0) - 1)
+        if (char_Index < m_character.GetLength(0) - 1)
         {
             SelectCharacter++;
             switch (char_Index)
             {
                 case 0:
-                    for (int i = 0; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = 0; i < m_character.GetLength(0) - char_Index; i++)
                     {
-                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDisitance * i);
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDistance * i);
                     }
                     break;
 
                 case 1:
-                    for (int i = -1; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = -1; i < m_character.GetLength(0) - char_Index; i++)
                     {
                         // With the new index at 1, i = -1 puts the previous portrait 400 units
                         // left of imgPos and the chosen one at imgPos.
-                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDisitance * i);
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDistance * i);
                     }
                     break;
 
                 case 2:
-                    for (int i = -2; i < m_chacracter.GetLength(0) - char_Index; i++)
+                    for (int i = -2; i < m_character.GetLength(0) - char_Index; i++)
                     {
-                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDisitance * i);
+                        charPos[char_Index + i].rectTransform.position = imgPos.position + (vec3_ImgDistance * i);
                     }
                     break;
 

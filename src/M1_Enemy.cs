@@ -50,17 +50,17 @@ public class M1_Enemy : MonoBehaviour
 
 
         //적이 제거 되면 적이 일정 확률로 아이템 생성
-        int rand_facotoryIndex = Random.Range(0, ItemManager.Instance._itemFactroy.Length - 1);
+        int rand_factoryIndex = Random.Range(0, ItemManager.Instance._itemFactroy.Length - 1);
         // A value from 1 to 10, where 2 or less gives a 20% chance of a drop.
         int rand = UnityEngine.Random.Range(1, 11);
         if (rand <= 2)
         {
-            if (rand_facotoryIndex == 0)
+            if (rand_factoryIndex == 0)
             {
                 GameObject hpItem = Instantiate(ItemManager.Instance._itemFactroy[0]);
                 hpItem.transform.position = transform.position;
             }
-            else if (rand_facotoryIndex == 1)
+            else if (rand_factoryIndex == 1)
             {
                 GameObject weaponItem = Instantiate(ItemManager.Instance._itemFactroy[1]);
                 weaponItem.transform.position = transform.position;

@@ -55,13 +55,13 @@ public class M2_Enemy : MonoBehaviour
             if (curHp < 1)
             {
                 // 50%의 확률로 아이템 생산
-                int rand_facotoryIndex = Random.Range(0, 2);
+                int rand_factoryIndex = Random.Range(0, 2);
                 // rand < 6 means 1 to 5 out of 10, so a 50% drop chance, split evenly between the
                 // health item and the weapon item.
                 int rand = UnityEngine.Random.Range(1, 11);
                 if (rand < 6)
                 {
-                    if (rand_facotoryIndex == 0)
+                    if (rand_factoryIndex == 0)
                     {
                         // The same list entry is moved every time and not removed, so a second
                         // drop relocates the earlier item.
@@ -209,7 +209,7 @@ public class M2_Enemy : MonoBehaviour
         }
     }
 
-    IEnumerator HpBarControll()
+    IEnumerator HpBarControl()
     {
         atkCount++;
         hpDisplay.SetActive(true);

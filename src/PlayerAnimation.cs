@@ -30,7 +30,7 @@ public class PlayerAnimation : MonoBehaviour
     /// </summary>
     public float animChangeTime;
     
-    private float currenetTime;
+    private float currentTime;
 
     // Start is called before the first frame update
     void Start()
@@ -53,12 +53,12 @@ public class PlayerAnimation : MonoBehaviour
     /// </summary>
     void PlayAnimation()
     {
-        currenetTime += Time.deltaTime;
+        currentTime += Time.deltaTime;
 
-        if(currenetTime > animChangeTime)
+        if(currentTime > animChangeTime)
         {
             animChange = !animChange;
-            currenetTime = 0;
+            currentTime = 0;
         }
 
         if(animChange == true)

@@ -30,7 +30,7 @@ public class PlayerHealth : MonoBehaviour
         {
             currentHP = value;
             // Started on every write, so several bar animations can run at once.
-            StartCoroutine("HpBarControll");            
+            StartCoroutine("HpBarControl");            
 
             // A further hit below zero runs this block again and starts another reload timer.
             if (currentHP <= 0)
@@ -67,7 +67,7 @@ public class PlayerHealth : MonoBehaviour
         hpText.text = "HP x " + currentHP;        
     }
 
-    IEnumerator HpBarControll()
+    IEnumerator HpBarControl()
     {
         // Counts running bar animations so only the last one to finish hides the display.
         atkCount++;

@@ -113,7 +113,7 @@ public class ScenarioManager : MonoBehaviour
         boss.GetComponent<BossFire>().enabled = true;
     }
 
-    public void GameClearCroutine()
+    public void GameClearCoroutine()
     {
         // Started by name, so a second call stops the running one before starting again.
         StopCoroutine("GameClear");
