@@ -259,7 +259,7 @@ public class Boss : MonoBehaviour
 
             // Eases the bar toward the current HP ratio; at 50 of 100 it heads toward 0.5 but
             // covers only part of the gap in the 2 seconds.
-            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, (float)_bossHp / (float)maxHp, 0.4f * Time.deltaTime);
+            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, (float)_bossHp / maxHp, 0.4f * Time.deltaTime);
 
             yield return new WaitForEndOfFrame();
         }

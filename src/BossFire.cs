@@ -102,8 +102,8 @@ public class BossFire : MonoBehaviour
     /// fired twice at once.
     /// </summary>
     public void AddDeactiveBossBullet(GameObject bossBullet) {
-        bossBullet.gameObject.SetActive(false);
-        bossBulletList.Add(bossBullet.gameObject);
+        bossBullet.SetActive(false);
+        bossBulletList.Add(bossBullet);
     }
 
     private void FireAttack()
@@ -111,11 +111,11 @@ public class BossFire : MonoBehaviour
         currentTime1 += Time.deltaTime;
         // Spins center by 10 degrees per second times rotSpeed, so at the default of 4 that is 40
         // degrees per second.
-        center.transform.eulerAngles += new Vector3(0, 0, 10) * rotSpeed * Time.deltaTime;
+        center.eulerAngles += new Vector3(0, 0, 10) * rotSpeed * Time.deltaTime;
         // The Count check stops the stream when the pool is empty; the timer keeps counting and
         // fires as soon as a bullet returns.
         if(bossBulletList.Count > 0 && currentTime1 > fire1Time) {
-            bossBulletList[0].transform.position = firePos.transform.position;
+            bossBulletList[0].transform.position = firePos.position;
             bossBulletList[0].SetActive(true);
             bossBulletList.RemoveAt(0);
             currentTime1 = 0f;

@@ -202,19 +202,19 @@ public class EnemyManager : MonoBehaviour
     /// </summary>
     public void AddDeactiveM1_Enemy(GameObject enemy)
     {
-        enemy.gameObject.SetActive(false);
-        m1_EnemyList.Add(enemy.gameObject);
+        enemy.SetActive(false);
+        m1_EnemyList.Add(enemy);
     }
 
     public void AddDeactiveM2_Enemy(GameObject enemy)
     {
-        enemy.gameObject.SetActive(false);
-        m2_EnemyList.Add(enemy.gameObject);
+        enemy.SetActive(false);
+        m2_EnemyList.Add(enemy);
     }
 
     public void AddDeactiveM2_Bullet(GameObject bullet)
     {
-        bullet.gameObject.SetActive(false);
-        m2_BulletList.Add(bullet.gameObject);
+        bullet.SetActive(false);
+        m2_BulletList.Add(bullet);
     }
 }

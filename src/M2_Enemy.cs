@@ -219,7 +219,7 @@ public class M2_Enemy : MonoBehaviour
             currentTime += Time.deltaTime;
             // Eases the bar toward the current HP ratio for 2s; with curHp 1 of 3 the target is
             // about 0.33.
-            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, ((float)curHp / (float)m2_Hp), 1f * Time.deltaTime);
+            hpBar.fillAmount = Mathf.Lerp(hpBar.fillAmount, ((float)curHp / m2_Hp), 1f * Time.deltaTime);
             yield return new WaitForEndOfFrame();
         }
         // atkCount counts overlapping runs, so only the last run to finish hides the bar.

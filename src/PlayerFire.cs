@@ -105,11 +105,11 @@ public class PlayerFire : MonoBehaviour
 
     public void AddDeactiveBullet(GameObject bullet)
     {        
-        bullet.gameObject.SetActive(false);
+        bullet.SetActive(false);
         // Parks the bullet off to the side so it cannot collide before it is reused.
         bullet.transform.position = Vector3.down * 10f;
         
-        bulletList.Add(bullet.gameObject);
+        bulletList.Add(bullet);
     }
 
     /// <summary>

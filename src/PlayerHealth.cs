@@ -62,7 +62,7 @@ public class PlayerHealth : MonoBehaviour
         currentHP = maxHP;
 
         // Needs the path Player/HUD/HpDisplay in the scene.
-        hpDisplay = GameObject.Find("Player").transform.Find("HUD").transform.Find("HpDisplay").gameObject;
+        hpDisplay = GameObject.Find("Player").transform.Find("HUD").Find("HpDisplay").gameObject;
 
         hpText.text = "HP x " + currentHP;        
     }

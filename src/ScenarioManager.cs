@@ -86,14 +86,14 @@ public class ScenarioManager : MonoBehaviour
         // 시간 지남
         yield return new WaitForSeconds(10.0f);
         // 움직임
-        Vector3 posY = txt_Obj.transform.position;
+        Vector3 posY = txt_Obj.position;
         // The banner target is halfway down its current screen y. Lerp eases it there and stops
         // once it is within about 0.7 units.
         posY.y /= 2;
         // 텍스트 올라오게
-        while ((txt_Obj.transform.position - posY).sqrMagnitude > 0.5f)
+        while ((txt_Obj.position - posY).sqrMagnitude > 0.5f)
         {
-            txt_Obj.transform.position = Vector3.Lerp(txt_Obj.transform.position, posY, 1 * Time.deltaTime);
+            txt_Obj.position = Vector3.Lerp(txt_Obj.position, posY, 1 * Time.deltaTime);
             yield return new WaitForEndOfFrame();
         }
         gameStart.text = "S T A R T";
@@ -103,7 +103,7 @@ public class ScenarioManager : MonoBehaviour
 
         yield return new WaitForSeconds(1.0f);
         // 텍스트 비활성화
-        txt_Obj.transform.gameObject.SetActive(false);
+        txt_Obj.gameObject.SetActive(false);
 
         // 캐릭터 코드 활성화
         player.GetComponent<PlayerAnimation>().enabled = true;
@@ -122,15 +122,15 @@ public class ScenarioManager : MonoBehaviour
 
     IEnumerator GameClear()
     {
-        Vector3 posY = txt_Obj2.transform.position;
+        Vector3 posY = txt_Obj2.position;
         posY.y /= 2;
 
         player.GetComponent<PlayerFire>().enabled = false;
 
         // 텍스트 올라오게
-        while ((txt_Obj2.transform.position - posY).sqrMagnitude > 0.5f)
+        while ((txt_Obj2.position - posY).sqrMagnitude > 0.5f)
         {
-            txt_Obj2.transform.position = Vector3.Lerp(txt_Obj2.transform.position, posY, 1 * Time.deltaTime);
+            txt_Obj2.position = Vector3.Lerp(txt_Obj2.position, posY, 1 * Time.deltaTime);
             yield return new WaitForEndOfFrame();
         }
         gameClear.text = "C L E A R";
